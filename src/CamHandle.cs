@@ -18,9 +18,6 @@ public class CamHandle : MonoBehaviour {
 
 	void Start () {
 
-		// The key is written as 0 just before it is read, so the first car is always the one
-		// shown.
-		PlayerPrefs.SetInt("UserCar", 0 ) ;
 		k = PlayerPrefs.GetInt("UserCar"); 
 
 		// Every car is hidden first so that only the chosen one is active.

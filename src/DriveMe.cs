@@ -89,9 +89,9 @@ public class DriveMe : MonoBehaviour {
 
         foreach (Transform path_obj in path_objs)
         {
-            // GetComponentsInChildren includes ResetPoint itself, and only this bike's own
-            // transform is filtered out, so the ResetPoint root is also a reset target.
-            if (path_obj != transform)
+            // GetComponentsInChildren includes ResetPoint itself, which is left out: only its
+            // children are reset targets.
+            if (path_obj != ResetPoint)
             {
                 path_objs = ResetPoint.GetComponentsInChildren<Transform>();
                 path.Add(path_obj);
@@ -132,6 +132,10 @@ public class DriveMe : MonoBehaviour {
         }
         planeimg.texture = planegreen;
         PlayerPrefs.SetInt("plane", 1);
+    }
+
+    void FixedUpdate () {
+        RunCar();
     }
 
     void Update () {
@@ -506,6 +510,10 @@ public class DriveMe : MonoBehaviour {
         }
 
     }
+    void kinematicss()
+    {
+        GetComponent<Rigidbody>().isKinematic = true;
+    }
     void OnTriggerEnter(Collider other)
     {
         if (other.gameObject.tag == "CheckPoint")
@@ -525,7 +533,7 @@ public class DriveMe : MonoBehaviour {
                     if (RCM) { RCM.FlyingStart = false; }
                 }
                 this.anim.gameObject.GetComponent<Animation>()["Take 001"].speed = -1f;
-                this.anim.gameObject.GetComponent<Animation>()["Take 001"].time = this.gameObject.GetComponent<Animation>()["Take 001"].length;
+                this.anim.gameObject.GetComponent<Animation>()["Take 001"].time = this.anim.gameObject.GetComponent<Animation>()["Take 001"].length;
                 this.anim.gameObject.GetComponent<Animation>().Play("Take 001");
                 GetComponent<Rigidbody>().useGravity = true;
                 GetComponent<Rigidbody>().isKinematic = false;

@@ -162,6 +162,19 @@ setting.enabled = false;
 		BTSound();
 		StartCoroutine("checkInternetConnection2"); 
 	}
+	System.Collections.IEnumerator checkInternetConnection2()
+	{
+		// The video ad unlocks the car shown; with no connection it stays locked.
+		if (Application.internetReachability == NetworkReachability.NotReachable)
+		{
+			print("No internet connection: the car stays locked.");
+			yield break;
+		}
+		GameObject go1 = GameObject.Find("Add");
+		GoogleMobileAdsDemoScript add = go1.GetComponent<GoogleMobileAdsDemoScript>();
+		add.showIV();
+		PlayerPrefs.SetInt("UnlockCar" + _currentID, 1);
+	}
 	public void settingClick()
 	{
 		BTSound();
