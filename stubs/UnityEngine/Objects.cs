@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override bool Equals(object other) => ReferenceEquals(this, other);
 		public override int GetHashCode() => base.GetHashCode();
-		public override string ToString() => name;
 
 		public static void Destroy(Object obj)
 		{
