@@ -493,6 +493,7 @@ public class DriveMe : MonoBehaviour {
                     if (RCM) { RCM.FlyingStart = false; }
                 }
                 this.anim.gameObject.GetComponent<Animation>()["Take 001"].speed = -1f;
+                this.anim.gameObject.GetComponent<Animation>()["Take 001"].time = this.anim.gameObject.GetComponent<Animation>()["Take 001"].length;
                 this.anim.gameObject.GetComponent<Animation>().Play("Take 001");
                 GetComponent<Rigidbody>().useGravity = true;
                 GetComponent<Rigidbody>().isKinematic = false;

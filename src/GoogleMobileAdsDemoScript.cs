@@ -21,8 +21,9 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         RequestBanner();
         RequestInterstitial();
         RequestInterstitialVideo();
-        // Runs only on the surviving instance. It overwrites the unlock flags and sets Repair to 3
-        // on every launch.
+        // Runs only on the surviving instance. The unlock flags and Repair get their defaults on the
+        // first launch only, so cars unlocked and repairs used later are kept.
+        if (PlayerPrefs.GetInt("UnlockCar0") == 1) { return; }
         PlayerPrefs.SetInt("UnlockCar0", 1);
         PlayerPrefs.SetInt("UnlockCar1", 0);
         PlayerPrefs.SetInt("UnlockCar2", 0);
@@ -67,8 +68,9 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     }
     public void showBT()
     {
-        // Each call builds and requests a new top banner before showing it, and HideBT acts only
-        // on the latest one.
+        // Each call destroys the previous top banner, then builds and requests a new one before
+        // showing it.
+        if (bannerViewT != null) { bannerViewT.Destroy(); }
         RequestBannerT();
         bannerViewT.Show();
     }

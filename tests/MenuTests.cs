@@ -192,21 +192,28 @@ public class MenuTests : GameTest
 	[Fact]
 	public void OneAdsManagerSurvivesTheScenesAndShowsAds()
 	{
-		Scenes.Boot(null);
+		string prefs = Path.GetTempFileName();
+		Scenes.Boot(prefs);
 		PlayerPrefs.SetInt("UnlockCar1", 1);
 		Scenes.Wait(0.02f);
 		Assert.Equal((1, 0, 3), (PlayerPrefs.GetInt("UnlockCar0"), PlayerPrefs.GetInt("UnlockCar1"), PlayerPrefs.GetInt("Repair")));
-		GoogleMobileAdsDemoScript ads = Get<GoogleMobileAdsDemoScript>();
+		PlayerPrefs.SetInt("UnlockCar1", 1);
 		PlayerPrefs.SetInt("Repair", 1);
+		Scenes.Boot(prefs);
+		Scenes.Wait(0.02f);
+		File.Delete(prefs);
+		GoogleMobileAdsDemoScript ads = Get<GoogleMobileAdsDemoScript>();
 		Load("SelectCar");
 		Load("Splash");
 		Assert.Single(Object.FindObjectsOfType(typeof(GoogleMobileAdsDemoScript)));
 		Assert.Same(ads, Get<GoogleMobileAdsDemoScript>());
-		Assert.Equal(1, PlayerPrefs.GetInt("Repair"));
+		Assert.Equal((1, 1), (PlayerPrefs.GetInt("UnlockCar1"), PlayerPrefs.GetInt("Repair")));
+		ads.showBT();
+		Assert.False(Logged("Banner Top: destroyed"));
 		ads.showBT();
 		ads.HideBT();
 		ads.HideBannerAds();
-		Assert.True(Logged("Banner Top: shown") && Logged("Banner Top: hidden") && Logged("Banner Bottom: hidden"));
+		Assert.True(Logged("Banner Top: shown") && Logged("Banner Top: destroyed") && Logged("Banner Top: hidden") && Logged("Banner Bottom: hidden"));
 		ads.showI();
 		ads.showIV();
 		Assert.Equal(2, log.ToString().Split("Interstitial: AdClosed").Length - 1);

@@ -188,6 +188,7 @@ public class RideTests : GameTest
 		Assert.False(DriveMe.IsFlyCar || bike.IsFan || bike.GetComponent<RMCRealisticMotorcycleController>().FlyingStart);
 		Assert.True(Body(bike).useGravity);
 		Assert.Equal(("PlaneRed", 0), (bike.planeimg.texture.name, PlayerPrefs.GetInt("plane")));
+		Assert.Equal((-1f, 1.5f), (Wings(bike)["Take 001"].speed, Wings(bike)["Take 001"].time));
 
 		bike = TakeOff();
 		Scenes.Wait(3.2f);
