@@ -144,8 +144,7 @@ public class DriveMe : MonoBehaviour {
         if (!IsFlyCar)
         {
             // The joystick's local x × 20 gives the steer angle in degrees; x = 1.5 gives 30°.
-            float tilt = JoyObject.transform.localPosition.x * 20;
-            currentsteer = tilt;
+            currentsteer = JoyObject.transform.localPosition.x * 20;
             // Takeoff needs the wings out, the main wing piece not yet lost, and at least 50 km/h.
             // The threshold is fixed and independent of topSpeed.
             if (IsFan && !IsMainFan && speed>=50)
@@ -184,12 +183,12 @@ public class DriveMe : MonoBehaviour {
             // Stick x yaws by x/2 and rolls by -x/2, and stick y pitches by -y/3, all in degrees
             // per frame. For example, x = 2 gives 1° of yaw and -1° of roll each frame. These are
             // not scaled by deltaTime.
-            float y = JoyObject.transform.localPosition.x;
-            float x = y / 2;
-            float z = -y / 2;
-            float w = JoyObject.transform.localPosition.y;
-            float yy = -w / 3;
-            transform.Rotate(yy, x, z);
+            float stickX = JoyObject.transform.localPosition.x;
+            float yaw = stickX / 2;
+            float roll = -stickX / 2;
+            float stickY = JoyObject.transform.localPosition.y;
+            float pitch = -stickY / 3;
+            transform.Rotate(pitch, yaw, roll);
             // Self-levelling runs only while the stick sits exactly at zero on both axes and
             // IsTriger is set, which happens 3 s after takeoff.
             if (JoyObject.transform.localPosition.x == 0)
@@ -198,14 +197,14 @@ public class DriveMe : MonoBehaviour {
                 {
                     if (IsTriger)
                     {
-                        float z1 = 0;
-                        float x1 = 0;
+                        float levelZ = 0;
+                        float levelX = 0;
                         // eulerAngles range from 0 to 360, so a tilt above 180 is leaned the other
                         // way. Aiming at 360 instead of 0 levels it the short way: 350 goes to
                         // 360, not down through 180.
-                        if (transform.eulerAngles.z > 180) { z1 = 360; }
-                        if (transform.eulerAngles.x > 180) { x1 = 360; }
-                        var Endrot = new Vector3(x1,transform.eulerAngles.y,z1);
+                        if (transform.eulerAngles.z > 180) { levelZ = 360; }
+                        if (transform.eulerAngles.x > 180) { levelX = 360; }
+                        var Endrot = new Vector3(levelX,transform.eulerAngles.y,levelZ);
                         // Each frame closes a deltaTime-sized fraction of the remaining gap, so it
                         // eases toward level and never snaps.
                         transform.eulerAngles = Vector3.Slerp(transform.eulerAngles, Endrot, Time.deltaTime * 1);
@@ -389,8 +388,7 @@ public class DriveMe : MonoBehaviour {
     /// </summary>
     public void PlaneTakeClick()
     {
-        int i = PlayerPrefs.GetInt("plane");
-        if (i==0)
+        if (PlayerPrefs.GetInt("plane")==0)
         {
             planeimg.texture = planegreen;
             PlayerPrefs.SetInt("plane", 1);
@@ -460,9 +458,9 @@ public class DriveMe : MonoBehaviour {
                 ContactPoint contact = collision.contacts[0];
                 GameObject sparks = Instantiate(Resources.Load("Sparks"), contact.point, Quaternion.identity) as GameObject;
                 Destroy(sparks, 1f);
-                var ff=  collision.contacts[0].thisCollider.gameObject.GetComponentInChildren<Fan>();
-                if (ff != null) { ff.ItsMe(); }
-                // ff.ItsMe() just above may set IsMainFan, so losing the main piece ends the
+                var fan=  collision.contacts[0].thisCollider.gameObject.GetComponentInChildren<Fan>();
+                if (fan != null) { fan.ItsMe(); }
+                // fan.ItsMe() just above may set IsMainFan, so losing the main piece ends the
                 // flight on that same hit.
                 if(IsMainFan)
                 {
