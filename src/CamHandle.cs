@@ -13,29 +13,29 @@ public class CamHandle : MonoBehaviour {
 	private float zoomRacio = 0.5f ;
 	private float DefaultFOV = 60 ;
 	private Vector3 rotationVector ;
-	int camint;
-	int k;
+	int camView;
+	int carIndex;
 
 	void Start () {
 
-		k = PlayerPrefs.GetInt("UserCar"); 
+		carIndex = PlayerPrefs.GetInt("UserCar"); 
 
 		// Every car is hidden first so that only the chosen one is active.
 		foreach (GameObject car in UserCar) {
 			car.SetActive (false);
 		}
 
-		UserCar [k].SetActive (true);
+		UserCar [carIndex].SetActive (true);
 
-		transform.position = UserCar [k].transform.position;
-		transform.rotation = UserCar [k].transform.rotation;
+		transform.position = UserCar [carIndex].transform.position;
+		transform.rotation = UserCar [carIndex].transform.rotation;
 
 	}
 
 	void  LateUpdate (){
 		
 		float wantedAngle = rotationVector.y;
-		float wantedHeight = UserCar[k].transform.position.y + height;
+		float wantedHeight = UserCar[carIndex].transform.position.y + height;
 		
 		float myAngle = transform.eulerAngles.y;
 		float myHeight = transform.position.y;
@@ -49,50 +49,50 @@ public class CamHandle : MonoBehaviour {
 		
 		Quaternion currentRotation = Quaternion.Euler(0, myAngle, 0);
 		
-		transform.position = UserCar[k].transform.position;
+		transform.position = UserCar[carIndex].transform.position;
 		transform.position -= currentRotation * Vector3.forward * distance;
 		
 		// Height is applied after the distance offset so that the damped height replaces the car's
 		// own height.
 		transform.position = new Vector3(transform.position.x,myHeight,transform.position.z);
 		
-		transform.LookAt (UserCar[k].transform);
+		transform.LookAt (UserCar[carIndex].transform);
 	}
 
 	void FixedUpdate () {
-		Vector3 localVelocity = UserCar[k].transform.InverseTransformDirection(UserCar[k].GetComponent<Rigidbody>().velocity);
+		Vector3 localVelocity = UserCar[carIndex].transform.InverseTransformDirection(UserCar[carIndex].GetComponent<Rigidbody>().velocity);
 		// When reversing faster than 0.3 along local z, the camera swings 140 degrees around.
 		if (localVelocity.z < -0.3) {
-			rotationVector.y = UserCar[k].transform.eulerAngles.y + 140f;
+			rotationVector.y = UserCar[carIndex].transform.eulerAngles.y + 140f;
 		} else {
-			rotationVector.y = UserCar[k].transform.eulerAngles.y  ;
+			rotationVector.y = UserCar[carIndex].transform.eulerAngles.y  ;
 		}
 
-		float acc = UserCar[k].GetComponent<Rigidbody>().velocity.magnitude;
+		float carSpeed = UserCar[carIndex].GetComponent<Rigidbody>().velocity.magnitude;
 		// At 10 m/s the field of view widens to 65.
-		this.GetComponent<Camera>().fieldOfView = DefaultFOV + acc * zoomRacio;
+		this.GetComponent<Camera>().fieldOfView = DefaultFOV + carSpeed * zoomRacio;
 	}
 
 	public void CamClick()
 	{
 		// Cycles through three views, 0 to 1 to 2 and back to 0. The inspector distance and height
 		// apply only until the first click.
-		if (camint == 0)
+		if (camView == 0)
 		{
 			height = 1.2f;
 			distance = 2.0f;
 
-			camint = 1;
-		} else if (camint == 1)
+			camView = 1;
+		} else if (camView == 1)
 		{
 			height = 0.9f;
 			distance = 2.2f;
-			camint = 2;
-		} else if (camint == 2)
+			camView = 2;
+		} else if (camView == 2)
 		{
 			height = 1.7f;
 			distance = 3.0f;
-			camint = 0;
+			camView = 0;
 		}
 	}
 
