@@ -8,8 +8,8 @@ public class CarDamage2 : MonoBehaviour {
 		// Needs an object tagged "UserCar"; anims runs on it, while the rest uses this object's
 		// DriveMe.
 		GameObject car = GameObject.FindWithTag ("UserCar");
-		DriveMe es = car.GetComponent<DriveMe> ();
-		es.anims();
+		DriveMe carDrive = car.GetComponent<DriveMe> ();
+		carDrive.anims();
 		foreach (GameObject wing in Wings) {
 			wing.SetActive (true);
 		}
@@ -17,10 +17,10 @@ public class CarDamage2 : MonoBehaviour {
 		GetComponent<DriveMe>().IsMainFan = false;
 		GetComponent<DriveMe>().IsFan = true;
 		
-		Fan[] FanControl  = GetComponentsInChildren<Fan>();
-		foreach (Fan Fans in FanControl) 
+		Fan[] fans  = GetComponentsInChildren<Fan>();
+		foreach (Fan fan in fans) 
 		{
-			Fans.Check = 0;
+			fan.Check = 0;
 		}
 		
 		GetComponent<DriveMe>().ResetPlaneImage();
