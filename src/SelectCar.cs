@@ -38,8 +38,8 @@ setting.enabled = false;
 		
 			// Needs a scene object named "forSound" that carries a BGSound component.
 			GameObject go = GameObject.Find("forSound");
-			BGSound sf = go.GetComponent<BGSound>();
-			sf.BTEffect();
+			BGSound bgSound = go.GetComponent<BGSound>();
+			bgSound.BTEffect();
 		
 		
 	}
@@ -51,9 +51,9 @@ setting.enabled = false;
 				if(musicCheck == 0)
 				{
 			GameObject go = GameObject.Find("forSound");
-			BGSound sf = go.GetComponent<BGSound>();
-			sf.bgStop();
-			sf.PlayAreaStop();
+			BGSound bgSound = go.GetComponent<BGSound>();
+			bgSound.bgStop();
+			bgSound.PlayAreaStop();
 					MusicOnOff.texture = MusicT[1];
 					PlayerPrefs.SetInt("sound1",1);
 					// allSound is set to 1 in both branches. This tells Splash to reapply the
@@ -62,9 +62,9 @@ setting.enabled = false;
 					PlayerPrefs.SetInt("soundImage",1);
 				}else{
 					GameObject go = GameObject.Find("forSound");
-					BGSound sf = go.GetComponent<BGSound>();	
-			sf.bgPlay();
-			sf.PlayAreaStop();
+					BGSound bgSound = go.GetComponent<BGSound>();	
+			bgSound.bgPlay();
+			bgSound.PlayAreaStop();
 					MusicOnOff.texture = MusicT[0];
 					PlayerPrefs.SetInt("sound1",0);
 					PlayerPrefs.SetInt("allSound",1);
@@ -76,20 +76,20 @@ setting.enabled = false;
 	}
 	public void musicOnOff1()
 	{BTSound();
-		int musicCheck = PlayerPrefs.GetInt("sound2");
-		if(musicCheck == 0)
+		int soundCheck = PlayerPrefs.GetInt("sound2");
+		if(soundCheck == 0)
 		{
 			GameObject go = GameObject.Find("forSound");
-			BGSound sf = go.GetComponent<BGSound>();
-			sf.StopCarEngineSound();
+			BGSound bgSound = go.GetComponent<BGSound>();
+			bgSound.StopCarEngineSound();
 			SoundOnOff.texture = SoundT[1];
 			PlayerPrefs.SetInt("sound2",1);
 			PlayerPrefs.SetInt("allSound1",1);
 			PlayerPrefs.SetInt("soundImage1",1);
 		}else{
 			GameObject go = GameObject.Find("forSound");
-			BGSound sf = go.GetComponent<BGSound>();
-			sf.StopCarEngineSound();
+			BGSound bgSound = go.GetComponent<BGSound>();
+			bgSound.StopCarEngineSound();
 			SoundOnOff.texture = SoundT[0];
 			PlayerPrefs.SetInt("sound2",0);
 			PlayerPrefs.SetInt("allSound1",1);
@@ -145,9 +145,9 @@ setting.enabled = false;
 	{
 		BTSound();
 		GameObject go1 = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript add = go1.GetComponent<GoogleMobileAdsDemoScript>();	
+		GoogleMobileAdsDemoScript ads = go1.GetComponent<GoogleMobileAdsDemoScript>();	
 		// The ad is shown before the scene change.
-		add.showI();
+		ads.showI();
 		Application.LoadLevel ("Splash");
 	}
 
@@ -171,8 +171,8 @@ setting.enabled = false;
 			yield break;
 		}
 		GameObject go1 = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript add = go1.GetComponent<GoogleMobileAdsDemoScript>();
-		add.showIV();
+		GoogleMobileAdsDemoScript ads = go1.GetComponent<GoogleMobileAdsDemoScript>();
+		ads.showIV();
 		PlayerPrefs.SetInt("UnlockCar" + _currentID, 1);
 	}
 	public void settingClick()

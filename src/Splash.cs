@@ -13,10 +13,10 @@ public Canvas control;
 	void Start () {
 //sound management	
 
-		int valaa = PlayerPrefs.GetInt ("FCheck");
+		int firstCheck = PlayerPrefs.GetInt ("FCheck");
 		// A missing key reads as 0, so this runs only on the first launch. Any non-zero value
 		// stored afterwards marks it done.
-		if (valaa == 0) {
+		if (firstCheck == 0) {
 						musicOnOff ();
 						PlayerPrefs.SetInt ("FCheck", 50);
 						// Overwrites the prefs that musicOnOff just set. The VolumeONOFF call
@@ -47,14 +47,14 @@ public Canvas control;
 	}
 	void ClickSound()
 	{
-		int musicCheck = PlayerPrefs.GetInt("sound2");
+		int soundCheck = PlayerPrefs.GetInt("sound2");
 		// A sound2 of 1 means the garage screen muted effects, so no click sound plays.
-		if (musicCheck != 1)
+		if (soundCheck != 1)
 		{
 			
 			GameObject go = GameObject.Find("forSound");
-			BGSound sf = go.GetComponent<BGSound>();
-			sf.BTEffect();
+			BGSound bgSound = go.GetComponent<BGSound>();
+			bgSound.BTEffect();
 		}
 		
 		
@@ -64,8 +64,8 @@ public Canvas control;
 		// Waits half a second before the banner is requested.
 		yield return new WaitForSeconds(0.5f);
 		GameObject go1 = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript add = go1.GetComponent<GoogleMobileAdsDemoScript>();
-		add.showB();
+		GoogleMobileAdsDemoScript ads = go1.GetComponent<GoogleMobileAdsDemoScript>();
+		ads.showB();
 	}
 	//sound on/off
 	public void musicOnOff()
@@ -75,18 +75,18 @@ public Canvas control;
 				if(musicCheck == 0)
 				{
 			GameObject go = GameObject.Find("forSound");
-			BGSound sf = go.GetComponent<BGSound>();
-			sf.bgStop();
-			sf.PlayAreaStop();
+			BGSound bgSound = go.GetComponent<BGSound>();
+			bgSound.bgStop();
+			bgSound.PlayAreaStop();
 					MusicOnOff.texture = MusicT[1];
 					PlayerPrefs.SetInt("sound1",1);
 					PlayerPrefs.SetInt("allSound",1);
 					PlayerPrefs.SetInt("soundImage",1);
 				}else{
 					GameObject go = GameObject.Find("forSound");
-					BGSound sf = go.GetComponent<BGSound>();	
-			sf.bgPlay();
-			sf.PlayAreaStop();
+					BGSound bgSound = go.GetComponent<BGSound>();	
+			bgSound.bgPlay();
+			bgSound.PlayAreaStop();
 					MusicOnOff.texture = MusicT[0];
 					PlayerPrefs.SetInt("sound1",0);
 					PlayerPrefs.SetInt("allSound",1);
@@ -103,15 +103,15 @@ public Canvas control;
 				if(musicCheck1 != 1)
 				{
 			GameObject go = GameObject.Find("forSound");
-			BGSound sf = go.GetComponent<BGSound>();
-			sf.bgPlay();
-			sf.PlayAreaStop();
+			BGSound bgSound = go.GetComponent<BGSound>();
+			bgSound.bgPlay();
+			bgSound.PlayAreaStop();
 					MusicOnOff.texture = MusicT[0];
 				}else{
 					GameObject go = GameObject.Find("forSound");
-					BGSound sf = go.GetComponent<BGSound>();
-			sf.bgStop();
-			sf.PlayAreaStop();
+					BGSound bgSound = go.GetComponent<BGSound>();
+			bgSound.bgStop();
+			bgSound.PlayAreaStop();
 					MusicOnOff.texture = MusicT[1];
 					
 				}
@@ -135,16 +135,16 @@ public Canvas control;
 
 	{ClickSound();
 		GameObject go1 = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript add = go1.GetComponent<GoogleMobileAdsDemoScript>();
-		add.RateUsLink();
+		GoogleMobileAdsDemoScript ads = go1.GetComponent<GoogleMobileAdsDemoScript>();
+		ads.RateUsLink();
 
 	}
 	public void MoreGame()
 
 	{ClickSound();
 		GameObject go1 = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript add = go1.GetComponent<GoogleMobileAdsDemoScript>();
-		add.MoreGamesLink();
+		GoogleMobileAdsDemoScript ads = go1.GetComponent<GoogleMobileAdsDemoScript>();
+		ads.MoreGamesLink();
 	}
 
 	public void Exit()
@@ -159,8 +159,8 @@ public Canvas control;
 		// for this visit.
 		PlayerPrefs.SetInt("Rate",1);
 		GameObject go1 = GameObject.Find("Add");
-		GoogleMobileAdsDemoScript add = go1.GetComponent<GoogleMobileAdsDemoScript>();
-		add.RateUsLink();
+		GoogleMobileAdsDemoScript ads = go1.GetComponent<GoogleMobileAdsDemoScript>();
+		ads.RateUsLink();
 		
 		RateAlert.enabled = false;
 	}
