@@ -73,15 +73,15 @@ public class BGSound : MonoBehaviour
 		if (EngineSoundOnOff)
 		{
 			// At 135 of 270 the low layers play at pitch 2.5 and the high layers at 0.5.
-			LowAcc.pitch = CurentSpeed / (float)MAXSPEED * 5.0f;
-			LowDicc.pitch = CurentSpeed / (float)MAXSPEED * 5.0f;
+			LowAcc.pitch = CurentSpeed / MAXSPEED * 5.0f;
+			LowDicc.pitch = CurentSpeed / MAXSPEED * 5.0f;
 
-			HighAcc.pitch = CurentSpeed / (float)MAXSPEED * 1.0f;
-			HighDicc.pitch = CurentSpeed / (float)MAXSPEED * 1.0f;
+			HighAcc.pitch = CurentSpeed / MAXSPEED * 1.0f;
+			HighDicc.pitch = CurentSpeed / MAXSPEED * 1.0f;
 
 			// Crossfade between the high layers: at 135 of 270 both sit at 0.5.
-			HighAcc.volume = CurentSpeed / (float)MAXSPEED;
-			HighDicc.volume = 1.0f - CurentSpeed / (float)MAXSPEED;
+			HighAcc.volume = CurentSpeed / MAXSPEED;
+			HighDicc.volume = 1.0f - CurentSpeed / MAXSPEED;
 			if (IsACCELARATING)
 			{
 				// MAXSPEED / 5 is integer division (270 gives 54). The low layers only fade below
