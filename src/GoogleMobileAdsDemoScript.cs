@@ -124,8 +124,8 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
     private void RequestBanner()
     {
-        string adUnitIdt = "YOUR_BANNER_AD_UNIT_ID";
-        bannerView = new BannerView(adUnitIdt, AdSize.SmartBanner, AdPosition.Bottom);
+        string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
+        bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
         bannerView.AdLoaded += HandleAdLoaded;
         bannerView.AdFailedToLoad += HandleAdFailedToLoad;
@@ -138,8 +138,8 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     }
     private void RequestBannerT()
     {
-        string adUnitIdt = "YOUR_BANNER_AD_UNIT_ID";
-        bannerViewT = new BannerView(adUnitIdt, AdSize.SmartBanner, AdPosition.Top);
+        string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
+        bannerViewT = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Top);
 
         bannerViewT.AdLoaded += HandleAdLoaded;
         bannerViewT.AdFailedToLoad += HandleAdFailedToLoad;
