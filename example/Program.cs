@@ -12,6 +12,7 @@ using UnityEngine.SceneManagement;
 bool quit = false;
 Application.quitting += () => quit = true;
 Scenes.Boot("PlayerPrefs.txt");
+Scenes.Wait(0.02f);
 for (string line; !quit && (line = Console.ReadLine()) != null;)
 {
 	string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -40,7 +41,7 @@ static void Run(string[] a)
 		case "speed": Scenes.Speed(Number(a[1])); break;
 		case "hit": Scenes.Hit(a[1], a.Length > 2 ? a[2] : null); break;
 		case "enter": Scenes.Enter(a[1]); break;
-		case "load": Application.LoadLevel(a[1]); break;
+		case "load": Application.LoadLevel(a[1]); Scenes.Wait(0.02f); break;
 		case "show" when a.Length > 1: Show(Scenes.Named(a[1])); break;
 		case "show":
 			Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
