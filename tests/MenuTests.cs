@@ -201,7 +201,6 @@ public class MenuTests : GameTest
 		PlayerPrefs.SetInt("Repair", 1);
 		Scenes.Boot(prefs);
 		Scenes.Wait(0.02f);
-		File.Delete(prefs);
 		GoogleMobileAdsDemoScript ads = Get<GoogleMobileAdsDemoScript>();
 		Load("SelectCar");
 		Load("Splash");
@@ -218,5 +217,6 @@ public class MenuTests : GameTest
 		ads.showIV();
 		Assert.Equal(2, log.ToString().Split("Interstitial: AdClosed").Length - 1);
 		Assert.False(Logged("not ready"));
+		File.Delete(prefs);
 	}
 }
